@@ -3,8 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using SignalStudio.IO;
-using Agilent.BasebandStudio.Runtime;
-using Agilent.BasebandStudio.Waveform.DataSource;
 
 namespace	SignalStudio.Component
 {

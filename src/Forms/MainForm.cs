@@ -222,6 +222,8 @@ namespace SignalStudio.Forms
 			// Saved so the next window created by CheckParamState opens with the same tracking
 			// setting.
 			m_KeepTrackParameterStatusWindow = m_CheckParamsForm.KeepTrack;
+			// Cleared so that showing it again creates a new window and the bounds below hold.
+			m_CheckParamsForm = null;
 
 			// Reset Maximum Bounds
 			MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width, SystemInformation.WorkingArea.Height);

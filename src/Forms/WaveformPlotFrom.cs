@@ -555,6 +555,7 @@ namespace SignalStudio.Forms
 
 		const double m_MinValue = -60;
 		const double m_MaxValue = 0;
+		const double m_SpectrumMinValue = -120;
 
 		private void m_PlotPower(PictureBox picBox, Graphics g)
 		{
@@ -678,11 +679,10 @@ namespace SignalStudio.Forms
 			}
 
 			String drawStr = "Span - Hz";
+			// Cleared first, so an entry without a spectrum draws none instead of the previous one.
+			m_spectrumPlot = null;
 			try
 			{
-				// m_spectrumPlot is reassigned only when the entry has a span. Otherwise it keeps
-				// whatever the previous paint stored. It is cleared only when reading the entry
-				// throws.
 				if(m_PLOT_DATA != null && m_PLOT_DATA[currentWFM] != null && m_PLOT_DATA[currentWFM][0] != null && m_PLOT_DATA[currentWFM][0].FD_Span != null)
 				{
 					m_spectrumPlot = m_PLOT_DATA[currentWFM][0].FD_Power;
@@ -696,8 +696,8 @@ namespace SignalStudio.Forms
 			g.DrawString(drawStr,this.Font,Brushes.White,i_x0+xsize-(int)g.MeasureString(drawStr,this.Font).Width,i_y1+4);
 
 			double i_grid_gap_y = ysize/6.0;
-			// The spectrum axis is labelled from -120 dB to 0 dB in 20 dB steps. The bounds passed
-			// to calculateXY below are still 0 and m_MinValue.
+			// The spectrum axis is labelled from -120 dB to 0 dB in 20 dB steps, the same bounds
+			// that are passed to calculateXY below.
 			String[] i_str_part = {"-120 dB","-100 dB" , "-80 dB","-60 dB","-40 dB","-20 dB","0 dB"};
 			int i_titleWidthMax  = 0;
 			for(int i=0;i<=6;i++)
@@ -722,7 +722,7 @@ namespace SignalStudio.Forms
 					return;
 				}
 			}catch{return;}
-			Point[] di = calculateXY(m_spectrumPlot,i_x0,i_y1,xsize,ysize,0,m_MinValue);
+			Point[] di = calculateXY(m_spectrumPlot,i_x0,i_y1,xsize,ysize,0,m_SpectrumMinValue);
 			if(di != null) g.DrawLines(Pens.Green,di);
 
 			return;

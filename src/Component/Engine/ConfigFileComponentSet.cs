@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using Agilent.BasebandStudio.Runtime;
 
 
 namespace SignalStudio.Component.Engine

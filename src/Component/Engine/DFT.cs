@@ -352,8 +352,9 @@ namespace SignalStudio.Component.Engine
 		{
 			int Length = X.Length;
 			Complex[] result = new Complex[Length]; 
-			// Rotates by half the length plus one, e.g. length 8 means result[0] is X[5].
-			int n = (int)(Length/2) + 1;
+			// Rotates by half the length, rounded up, so X[0] lands in the middle as FFT centres
+			// it, e.g. length 8 means result[0] is X[4] and length 7 means result[0] is X[4].
+			int n = (int)((Length+1)/2);
 			for (int i=0; i<Length; i++)
 			{
 				result[i] = X[(i + n) % Length];

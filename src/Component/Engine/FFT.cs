@@ -1,5 +1,4 @@
 using System;
-using Agilent.Mathematics.OpenLibrary;
 
 namespace SignalStudio.Component.Engine
 {

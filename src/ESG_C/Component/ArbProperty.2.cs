@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 
 using SignalStudio.Component;
-using SignalStudio.Component.Extensions;
 using SignalStudio.ESG_C.Model;
 using System.Runtime.InteropServices;
 

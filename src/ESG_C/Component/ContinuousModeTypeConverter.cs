@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using System.Globalization;
 
-using SignalStudio.ESG_C.Validate;
 
 namespace SignalStudio.ESG_C.Component
 {

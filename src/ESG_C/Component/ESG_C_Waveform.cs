@@ -1,6 +1,5 @@
 using System;
 using SignalStudio.Component;
-using SignalStudio.Component.Extensions;
 using SignalStudio.Component.Engine;
 using SignalStudio.ESG_C.Model;
 

@@ -1,0 +1,11 @@
+using System;
+
+namespace SignalStudio.Forms
+{
+	/// <summary>
+	/// Event data for PropertySpecEventHandler.
+	/// </summary>
+	public class PropertySpecEventArgs : EventArgs
+	{
+	}
+}
