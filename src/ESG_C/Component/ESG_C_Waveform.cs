@@ -171,10 +171,10 @@ namespace SignalStudio.ESG_C.Component
             bool mk2 = false;
             bool mk3 = false;
             bool mk4 = false;
-            // The length is read from marker1 before any null test, so marker1 must not be null
-            // even though later lines treat it as optional. Samples past marker1's length are not
-            // covered.
-            int marker_length = marker1.Length;
+            // Every marker is optional; the length comes from the first one given, and with none
+            // the marker data is empty.
+            DataBitArray first = marker1 != null ? marker1 : marker2 != null ? marker2 : marker3 != null ? marker3 : marker4;
+            int marker_length = first == null ? 0 : first.Length;
             
             m_marker = new byte[marker_length];
 
