@@ -48,7 +48,8 @@ namespace SignalStudio.Component.Engine
 		{
 			int len = src.Length;
 			// A short input is centred and wrapped around to fill the pad, e.g. len 6 in 8 gives
-			// top 1 copied from src[5] and end 1 from src[0].
+			// top 1 copied from src[5] and end 1 from src[0]; a pad longer than the input wraps
+			// it again.
 			int top = (m_fftLength - len)/2;
 			int end = m_fftLength - len - top;
 
@@ -57,13 +58,13 @@ namespace SignalStudio.Component.Engine
 				if(top > 0)
 				{
 					int s = len-top;
-					for(int i=0; i<top; i++) m_buf[i] = src[s+i];
+					for(int i=0; i<top; i++) m_buf[i] = src[((s+i)%len+len)%len];
 				}
 				for(int i=0; i<len; i++) m_buf[i+top] = src[i];
 				if(end > 0)
 				{
 					int s = len+top;
-					for(int i=0; i<end; i++) m_buf[s+i] = src[i];
+					for(int i=0; i<end; i++) m_buf[s+i] = src[i%len];
 				}
 			}
 			else
