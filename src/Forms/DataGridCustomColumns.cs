@@ -193,6 +193,9 @@ namespace SignalStudio.Forms
 			{
 				m_IsComboBoxMapped = true;
 				this.DataGridTableStyle.DataGrid.Controls.Add(m_combo); //	just b/c is the 1st time, needs to add it.
+				// Under Mono a hidden control is not handed its parent's binding context, and the
+				// combo would then never list its data source.
+				m_combo.BindingContext = this.DataGridTableStyle.DataGrid.BindingContext;
 			}
 			if(IsEmphasizedCell(rowNum))
 			{
@@ -289,7 +292,8 @@ namespace SignalStudio.Forms
 			DataRow[] dra;
 			object cellValue = GetColumnValueAtRow(source, rowNum);
 			Type cellValueType = cellValue.GetType();
-			if(cellValueType != typeof(DataTable))
+			// A DataTable source maps the cell's value to its display text.
+			if(!(m_dataSource is DataTable))
 			{
 				text = Convert.ToString(cellValue);
 			}

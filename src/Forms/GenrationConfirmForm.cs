@@ -116,9 +116,8 @@ namespace SignalStudio.Forms {
 
     //ボタンがクリックされると閉じる
     private void GenrationConfirmForm_Load(object sender, System.EventArgs e) {
-      // Starting from Cancel means closing the window without a button reports Cancel.
+      // Closing the window without a button reports Cancel, as the close box gives it.
       m_Cancel_Button.Visible = true;
-      this.DialogResult = DialogResult.Cancel;
     }
 
     /// <summary>
@@ -135,10 +134,9 @@ namespace SignalStudio.Forms {
     }
 
     /// <summary>
-    /// Resets the result to Cancel each time the form is activated.
+    /// Nothing to do on activation: the buttons' own DialogResult gives the result.
     /// </summary>
     private void GenrationConfirmForm_Activated(object sender, System.EventArgs e) {
-      this.DialogResult = DialogResult.Cancel;
     }
 
   }

@@ -79,21 +79,6 @@ namespace SignalStudio.Forms
 			Value = suffix == null ? number : number * suffix.Multiplier;
 		}
 
-		protected override void OnKeyDown(KeyEventArgs e)
-		{
-			if (e.KeyCode == Keys.Enter)
-			{
-				ValidateText();
-			}
-			base.OnKeyDown(e);
-		}
-
-		protected override void OnLeave(EventArgs e)
-		{
-			ValidateText();
-			base.OnLeave(e);
-		}
-
 		private Suffix FindSuffix(string text, StringComparison comparison)
 		{
 			Suffix found = null;

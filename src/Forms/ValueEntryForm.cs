@@ -127,9 +127,7 @@ namespace SignalStudio.Forms
 
 				m_Cancel_Button.Visible = true;
 			}
-			// Starting as Cancel means only the OK path reports OK; Activated resets it again on
-			// each activation.
-			this.DialogResult = DialogResult.Cancel;
+			// The buttons' own DialogResult and the close box give the result.
 			// This runs outside the null check, so NumericControlBox must be set before the form
 			// is shown.
 			m_numericControl.Focus();
@@ -149,7 +147,6 @@ namespace SignalStudio.Forms
 
 		private void ValueEntryForm_Activated(object sender, System.EventArgs e)
 		{
-			this.DialogResult = DialogResult.Cancel;
 			m_numericControl.Focus();
 		}
 
