@@ -830,7 +830,7 @@ namespace SignalStudio.Component
 			// For z^(a+bi) = e^((a+bi) ln z), the magnitude is |z|^a * e^(-b*arg z) and the phase
 			// is a*arg z + b*ln|z|.
 			double mag0 = (double)System.Math.Pow(Re*Re+Im*Im, 0.5*exponent.Re) * (double)System.Math.Exp(-exponent.Im*phase0);
-			double phase = exponent.Re * phase0 + exponent.Im;
+			double phase = exponent.Re * phase0 + exponent.Im * 0.5 * System.Math.Log(Re*Re+Im*Im);
 			return new Complex(mag0 * (double)System.Math.Cos(phase), mag0 * (double)System.Math.Sin(phase));
 		}
 

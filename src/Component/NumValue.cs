@@ -109,10 +109,10 @@ namespace SignalStudio.Component
 
                     if (m_stepCheck)
                     {
-                        // Snaps down to a whole number of steps above Min. Example: Min 0, Step
-                        // 0.001, input 0.2237 gives 223 steps, so 0.223. A zero Step throws a
+                        // Rounds to the nearest whole number of steps above Min. Example: Min 0,
+                        // Step 0.001, input 0.2237 gives 224 steps, so 0.224. A zero Step throws a
                         // division error here.
-                        Decimal sl = Decimal.ToInt64((rl - m_minLimit) / m_step);
+                        Decimal sl = Decimal.Round((rl - m_minLimit) / m_step, MidpointRounding.AwayFromZero);
                         rl = (sl * m_step) + m_minLimit;
                     }
                 }

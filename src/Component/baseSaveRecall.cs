@@ -88,8 +88,7 @@ namespace SignalStudio.Component {
 			} catch( Exception ){
 				return false;
 			}
-			// The stream is closed after writing even when the write fails. The stream overload
-			// always returns false, so this does too.
+			// The stream is closed after writing even when the write fails.
 			bool ret = SaveSetup(fs);
 			fs.Flush();
 			fs.Close();
@@ -201,7 +200,7 @@ namespace SignalStudio.Component {
 			writer.WriteEndDocument();
 
 			writer.Flush();
-			return false;
+			return true;
 		}
 
 		/// <summary>

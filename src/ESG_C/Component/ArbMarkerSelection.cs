@@ -66,7 +66,7 @@ namespace SignalStudio.ESG_C.Component
 		
 		public override string ToString()
 		{
-            string value="Unspecifiled";
+            string value="Unspecified";
             switch(m_selection)
             {
                 case Selection.NONE:value="None"; break;

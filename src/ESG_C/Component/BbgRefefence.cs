@@ -38,7 +38,7 @@ namespace SignalStudio.ESG_C.Component
                 // "EXT", or the listed long forms, are mapped.
                 switch (value.ToUpper())
                 {
-                    case "INT": case "public": Value = BbgRefefence.Type.Internal; break;
+                    case "INT": case "INTERNAL": Value = BbgRefefence.Type.Internal; break;
                     case "EXT": case "EXTERNAL": Value = BbgRefefence.Type.External; break;
                 }
             }
@@ -57,10 +57,10 @@ namespace SignalStudio.ESG_C.Component
         /// </summary>
         public override string ToString()
         {
-            string s = "public";
+            string s = "Internal";
             switch (m_value)
             {
-                case Type.Internal: s = "public"; break;
+                case Type.Internal: s = "Internal"; break;
                 case Type.External: s = "External"; break;
             }
             return s;

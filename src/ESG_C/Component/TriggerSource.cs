@@ -17,12 +17,7 @@ namespace SignalStudio.ESG_C.Component
 		private const string sBUS = "Bus";
 		private const string sUBUS = "BUS";
 		private const string SCPI_BUS = "BUS";
-		/// <summary>
-		/// The name setter compares only against sUEXTERNAL, so this display text is never parsed
-		/// back. Converting the displayed name back to an enum leaves the value at the EXTERNAL
-		/// default.
-		/// </summary>
-		private const string sEXTERNAL = "Exrernal";
+		private const string sEXTERNAL = "External";
 		private const string sUEXTERNAL = "EXTERNAL";
 		private const string SCPI_EXTERNAL = "EXT";
 	
