@@ -21,7 +21,7 @@ namespace SignalStudio.Component.Engine
 				if(burst != null && burst[i] == 0) continue;
 				total++;
 				double ratio = iq[i].MagnitudeSquared / meanPower;
-				if(ratio < 1) continue;
+				if(!(ratio >= 1)) continue;
 				// Counted in the highest bin it reaches; the sums below spread it to the bins under it.
 				double bin = Math.Floor(10 * Math.Log10(ratio) * resolution);
 				curve[bin > top ? top : (int)bin] += 1;
