@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using SignalStudio.Component;
@@ -13,12 +16,20 @@ namespace SignalStudio.Tests
 	public class DialogTests
 	{
 		/// <summary>
-		/// Shows the dialog modally and acts on it once it is up, as a person would.
+		/// Shows the dialog modally and acts on it once it is up, as a person would. A failure
+		/// closes the dialog and is thrown again here.
 		/// </summary>
 		internal static DialogResult Run(Form form, Action act)
 		{
-			form.Shown += (s, e) => form.BeginInvoke(act);
-			return form.ShowDialog();
+			ExceptionDispatchInfo failure = null;
+			form.Shown += (s, e) => form.BeginInvoke(new Action(() =>
+			{
+				try { act(); }
+				catch (Exception ex) { failure = ExceptionDispatchInfo.Capture(ex); form.Close(); }
+			}));
+			DialogResult result = form.ShowDialog();
+			if (failure != null) failure.Throw();
+			return result;
 		}
 
 		internal static T Find<T>(Control root, string name) where T : Control
@@ -116,6 +127,82 @@ namespace SignalStudio.Tests
 				}));
 			}
 			Assert.Equal(DataSource.Type.F1010, empty.Value);
+		}
+
+		private static IEnumerable<Control> All(Control root)
+		{
+			foreach (Control c in root.Controls)
+			{
+				yield return c;
+				foreach (Control d in All(c)) yield return d;
+			}
+		}
+
+		/// <summary>
+		/// Answers the next file dialog that opens over owner: the file type, the name, then the button.
+		/// </summary>
+		private static void AnswerFileDialog(Form owner, string path, int filterIndex, string button)
+		{
+			Timer answer = new Timer();
+			answer.Interval = 100;
+			answer.Tick += (s, e) =>
+			{
+				Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner && f.Visible);
+				if (dialog == null) return;
+				answer.Stop();
+				try
+				{
+					ComboBox types = All(dialog).OfType<ComboBox>().First(c => c.Items.Count == 4);
+					types.SelectedIndex = filterIndex - 1;
+					All(dialog).OfType<ComboBox>().First(c => c != types && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+					All(dialog).OfType<Button>().First(b => b.Text == button).PerformClick();
+				}
+				catch (Exception)
+				{
+					dialog.Close();
+				}
+			};
+			answer.Start();
+		}
+
+		[Fact]
+		public void DataSourceEditorExportsImportsInsertsAndClears()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Directory.CreateDirectory(dir);
+			DataSource source = new DataSource(DataSource.Type.USER);
+			source.UserBitData = new DataBitArray("1011001110");
+			using (DataSourceEditorControl editor = new DataSourceEditorControl(source))
+			{
+				RichTextBox bits = Find<RichTextBox>(editor, "m_USER_DATE_EDIT_TextBox");
+				Action<string, string, int, string> file = (buttonName, name, filterIndex, dialogButton) =>
+				{
+					AnswerFileDialog(editor, Path.Combine(dir, name), filterIndex, dialogButton);
+					Find<Button>(editor, buttonName).PerformClick();
+				};
+				Run(editor, () =>
+				{
+					file("m_Export_Button", "bits.txt", 1, "Save");
+					file("m_Export_Button", "bits.hex.txt", 2, "Save");
+					file("m_Export_Button", "bits.bin", 4, "Save");
+					Find<Button>(editor, "m_Clear_Button").PerformClick();
+					Assert.Equal("", bits.Text);
+					file("m_Import_Button", "bits.txt", 1, "Open");
+					Assert.Equal("1011001110", bits.Text);
+					file("m_Import_Button", "bits.hex.txt", 2, "Open");
+					Assert.Equal("1011001110000000", bits.Text);
+					bits.Text = "";
+					file("m_Import_Button", "bits.bin", 4, "Open");
+					Assert.Equal("1011001110000000", bits.Text);
+					bits.Text = "";
+					Find<Button>(editor, "m_InsertPN9_Button").PerformClick();
+					Find<Button>(editor, "m_ok_Button").PerformClick();
+				});
+			}
+			Assert.Equal("B3 80\n", File.ReadAllText(Path.Combine(dir, "bits.hex.txt")));
+			Assert.Equal(new byte[] { 0xB3, 0x80 }, File.ReadAllBytes(Path.Combine(dir, "bits.bin")));
+			Assert.Equal(source.PN9, source.DataBit.ToString());
+			Directory.Delete(dir, true);
 		}
 
 		private class EditorService : IServiceProvider, IWindowsFormsEditorService
