@@ -164,6 +164,12 @@ namespace SignalStudio.Component
 
 		public static void ClipByPowerValue(Complex[] input, double clipValue)
 		{
+			if(input == null) return;
+			for(int i=0;i<input.Length;i++)
+			{
+				double power = input[i].MagnitudeSquared;
+				if(power > clipValue) input[i] *= Math.Sqrt(clipValue / power);
+			}
 		}
 
 		/// <summary>

@@ -360,12 +360,12 @@ namespace SignalStudio.Component
 
             for (int i = 0; i < m_length; i++)
             {
-                m_maxVal = m_avg = m_minVal = toLog10_inFD(m_source[l_counter++].Magnitude);
+                m_maxVal = m_avg = m_minVal = toLog10_inFD(m_source[l_counter++].MagnitudeSquared);
                 m_pos = m_avg;
 
                 for (int j = 1; j < m_denomi; j++)
                 {
-                    m_pos = toLog10_inFD(m_source[l_counter++].Magnitude);
+                    m_pos = toLog10_inFD(m_source[l_counter++].MagnitudeSquared);
                     if (m_pos > m_maxVal)
                     {
                         m_maxVal = m_pos;
@@ -385,12 +385,12 @@ namespace SignalStudio.Component
 
             if (m_rest > 0)
             {
-                m_maxVal = m_avg = m_minVal = toLog10_inFD(m_source[l_counter++].Magnitude);
+                m_maxVal = m_avg = m_minVal = toLog10_inFD(m_source[l_counter++].MagnitudeSquared);
                 m_pos = m_avg;
 
                 for (/*none*/; l_counter < m_source.Length; l_counter++)
                 {
-                    m_pos = toLog10_inFD(m_source[l_counter].Magnitude);
+                    m_pos = toLog10_inFD(m_source[l_counter].MagnitudeSquared);
                     if (m_pos > m_maxVal)
                     {
                         m_maxVal = m_pos;

@@ -64,6 +64,8 @@ namespace SignalStudio.Tests
 		{
 			Complex[] iq = new Complex[1024];
 			for (int i = 0; i < iq.Length; i++) iq[i] = Complex.FromPolarComplex(1, 2 * Math.PI * 64 * i / 1024);
+			Complex[] twoTones = new Complex[1024];
+			for (int i = 0; i < iq.Length; i++) twoTones[i] = iq[i] + Complex.FromPolarComplex(0.01, 2 * Math.PI * 200 * i / 1024);
 
 			WaveformPlotData plot = new WaveformPlotData(Data(iq), 20000000);
 
@@ -76,6 +78,8 @@ namespace SignalStudio.Tests
 			Assert.Equal(288, Array.IndexOf(spectrum, spectrum.Max()) / 4);
 			Assert.Equal(0, spectrum.Max(), 9);
 			Assert.Equal("20.000 MHz", plot.FD_Span);
+			// A tone 40 dB below the carrier, bin 200 centred at 712, reads -40 dB.
+			Assert.Equal(-40, new WaveformPlotData(Data(twoTones), 20000000).FD_Power[356 * 4 + 1], 3);
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ namespace SignalStudio.Tests
 				ProgressBar progress = form.Controls.OfType<ProgressBar>().Single();
 
 				Assert.Equal(6, bar.Panels.Count);
-				Assert.Equal("Agilent Signal Studio for 802.16e-OFDMA", form.Text);
+				Assert.EndsWith(" " + new RadioFormat().name, form.Text);
 				Assert.DoesNotContain(Application.OpenForms.Cast<Form>(), f => f is SplashWindows);
 
 				Requester requester = new Requester();

@@ -164,7 +164,7 @@ namespace SignalStudio.Tests
 		}
 
 		[Fact]
-		public void NormalizingScalesSamplesAndStatisticsTogether()
+		public void NormalizingAndClippingScaleSamplesAndStatistics()
 		{
 			IQ_DATA peak = Waveform(Samples(), null, null).waveformData;
 			peak.BurstMask = Bits(4, i => i < 2);
@@ -187,6 +187,15 @@ namespace SignalStudio.Tests
 			Assert.True(silent.applyNormalizePeak());
 			Assert.Equal(0, silent.WaveStatistics.RMS_Overall);
 			Assert.False(new IQ_DATA().applyNormalizeRMS());
+
+			// Clipping at power 1 brings (2,0) and (1,1) back to it and keeps their phase.
+			Complex[] clipped = Samples();
+			ComplexUtility.ClipByPowerValue(clipped, 1);
+			Assert.Equal(new Complex(1, 0), clipped[0]);
+			Assert.Equal(new Complex(0, -1), clipped[1]);
+			Assert.Equal(Math.Sqrt(0.5), clipped[2].Re, 12);
+			Assert.Equal(Math.Sqrt(0.5), clipped[2].Im, 12);
+			Assert.Equal(new Complex(-0.5, 0.25), clipped[3]);
 		}
 
 		[Fact]
@@ -203,6 +212,12 @@ namespace SignalStudio.Tests
 				Assert.Equal(Math.Cos(phase), wave.waveformData.IQ[i].Re, 9);
 				Assert.Equal(Math.Sin(phase), wave.waveformData.IQ[i].Im, 9);
 			}
+			// -10.4 Hz rounds to one whole cycle down, not to none.
+			IQ_Waveform down = Waveform(Enumerable.Repeat(new Complex(1, 0), 100).ToArray(), null, null);
+			down.samplingRatio = 1000;
+			down.oversampleRatio = 1;
+			Assert.True(down.applyFrequencyShift(0, -10.4));
+			Assert.Equal(Math.Sin(-2 * Math.PI * 25 / 100), down.waveformData.IQ[25].Im, 9);
 			Assert.False(new IQ_Waveform().applyFrequencyShift(0, 1));
 		}
 	}

@@ -290,7 +290,7 @@ namespace SignalStudio.Component.Engine
 			// Degrees to radians, e.g. 270 gives 1.5*pi.
 			initialPhaseInDegree = initialPhaseInDegree * Math.PI * 2 / 360.0;		// in Radian
 			// cal. the delta phases in deltaf. Use integer solution. Otherwise, too much numerical errors
-			long OffsetInHz = (long)(offsetInHz * m_wfmData.IQ.LongLength / (double)m_samplingRatio+0.5);
+			long OffsetInHz = (long)Math.Round(offsetInHz * m_wfmData.IQ.LongLength / (double)m_samplingRatio, MidpointRounding.AwayFromZero);
 			// Rounding the offset to a whole number of cycles across the buffer makes the rotation
 			// line up at the buffer end when the ratios match. A zero oversampleRatio, the
 			// constructor's default, divides by zero and gives infinity or NaN.
