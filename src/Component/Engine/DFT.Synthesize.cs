@@ -40,6 +40,7 @@ namespace SignalStudio.Component.Engine
 		{
 			int M = N1 * radix;
 			Complex[] Z = new Complex[radix];
+			Complex[] Twiddle = new Complex[radix];
 			Complex[] Trig = null;
 
 			if(radix == 1) return;
@@ -49,12 +50,16 @@ namespace SignalStudio.Component.Engine
 					Trig[k] = Complex.FromPolarComplex(1, -2 * Math.PI * k / radix);
 				}
 			}
-			for(int g=0; g<N2; g++){
-				for(int k1=0; k1<N1; k1++){
+			for(int k1=0; k1<N1; k1++){
+				// The twiddles depend on k1 alone, so every group shares them.
+				for(int j=0; j<radix; j++){
+					Twiddle[j] = Complex.FromPolarComplex(1, -2 * Math.PI * j * k1 / M);
+				}
+				for(int g=0; g<N2; g++){
 					int Start = g * M + k1;
 					for(int j=0; j<radix; j++){
 						Z[j] = Dest[Start + j * N1];
-						if(k1 != 0) Z[j] *= Complex.FromPolarComplex(1, -2 * Math.PI * j * k1 / M);
+						if(k1 != 0) Z[j] *= Twiddle[j];
 					}
 					switch(radix){
 						case 2:		FFT_2(Z); break;
