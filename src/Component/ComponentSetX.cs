@@ -453,7 +453,7 @@ namespace SignalStudio.Component
 		{
 			DataBitArray ret = new DataBitArray(m_length);
 			ret.wrap=m_wrap;
-			ret.SequenceIndex=m_sequenceIndex;
+			ret.m_sequenceIndex=m_sequenceIndex;
 			// Writes go straight into the new array's byte buffer, because ByteData returns the
 			// live array.
 			for(int i=0;i<m_bits.Length;i++){ret.ByteData[i]=m_bits[i];}
@@ -474,7 +474,7 @@ namespace SignalStudio.Component
 				}
 				else
 				{
-					m_sequenceIndex = value%m_length + m_length;
+					m_sequenceIndex = (value%m_length + m_length)%m_length;
 				}
 			}
 		}

@@ -213,9 +213,9 @@ namespace SignalStudio.Component
         {
                 get { return ToString(); }
             // Text that cannot be parsed restores the default instead of throwing; parsing uses
-            // the current culture.
+            // the invariant culture, the same "." that ToString writes.
             set { try
-                    { Value = Convert.ToDecimal(value); }
+                    { Value = Convert.ToDecimal(value, CultureInfo.InvariantCulture); }
                 catch (Exception) { Value = m_default; }
                 }
         }

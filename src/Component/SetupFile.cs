@@ -75,7 +75,7 @@ namespace SignalStudio.Component
                 else
                 {
                     lasten ++;
-                    Directory = value.Substring(0, lasten - 1);
+                    Directory = value.Substring(0, lasten);
                 }
                 FileName = value.Substring(lasten);
             }

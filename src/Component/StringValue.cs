@@ -24,7 +24,7 @@ namespace SignalStudio.Component
             m_value = name;
 
             // Assigning the field first makes the Value setter see no change, so a new object
-            // starts with ValueChanged unset and the name is not clipped.
+            // starts with ValueChanged unset, unless the name is clipped to MaxLength.
             Value = m_value;
         }
 
@@ -59,9 +59,9 @@ namespace SignalStudio.Component
             }
             set
             {
-                // The comparison is against the unclipped input, so an over-long string set twice
-                // flags a change both times.
-                if (m_value != value)
+                // The comparison is against the clipped input, so an over-long string set twice
+                // flags a change only the first time.
+                if (m_value != clipLength(value))
                 {
                     m_value = clipLength(value);
                     ValueChanged = true;

@@ -93,12 +93,12 @@ namespace SignalStudio.Component
         #region PRIVATE METHODS
 
         /// <summary>
-        /// Amplitude to dB; anything under 1e-6 is clamped to -60 dB, which is also 20*log10(1e-6),
+        /// Amplitude to dB; anything under 1e-3 is clamped to -60 dB, which is also 20*log10(1e-3),
         /// so the floor is continuous and Log10(0) never yields -infinity.
         /// </summary>
         private double toLog10_inTD( double val )
         {
-            if (val < 0.000001)
+            if (val < 0.001)
             {
                 return m_TD_MinValue;
             }

@@ -89,9 +89,13 @@ namespace SignalStudio.Component {
 				return false;
 			}
 			// The stream is closed after writing even when the write fails.
-			bool ret = SaveSetup(fs);
-			fs.Flush();
-			fs.Close();
+			bool ret;
+			try {
+				ret = SaveSetup(fs);
+				fs.Flush();
+			} finally {
+				fs.Close();
+			}
 			return ret;
 		}
 

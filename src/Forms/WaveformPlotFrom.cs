@@ -55,12 +55,12 @@ namespace SignalStudio.Forms
 
 		/// <summary>
 		/// Converts an amplitude to dB as 20·log10. For example, 0.1 gives -20 dB and 1.0 gives 0
-		/// dB. Anything below 1e-6, including zero and negatives, returns the -60 dB floor, so the
+		/// dB. Anything below 1e-3, including zero and negatives, returns the -60 dB floor, so the
 		/// log is never taken of a non-positive value.
 		/// </summary>
 		private double toLog10(double val)
 		{
-			if(val < 0.000001) return m_MinValue;
+			if(val < 0.001) return m_MinValue;
 			return 20.0*Math.Log10(val);
 		}
 		#endregion

@@ -80,6 +80,9 @@ namespace SignalStudio.Tests
 			Assert.Equal("20.000 MHz", plot.FD_Span);
 			// A tone 40 dB below the carrier, bin 200 centred at 712, reads -40 dB.
 			Assert.Equal(-40, new WaveformPlotData(Data(twoTones), 20000000).FD_Power[356 * 4 + 1], 3);
+			// Samples under the -60 dB floor read -60 dB, the fainter no higher than the others.
+			Complex[] faint = Enumerable.Repeat(new Complex(1e-4, 0), 8).Concat(Enumerable.Repeat(new Complex(1e-7, 0), 8)).ToArray();
+			Assert.All(new WaveformPlotData(Data(faint), 1).TD_Power, v => Assert.Equal(-60, v, 9));
 		}
 
 		[Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.ComponentModel;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Xml;
 using System.Xml.XPath;
 using SignalStudio.Component;
@@ -64,6 +66,17 @@ namespace SignalStudio.Tests
 			Assert.Equal(@"E:\setups\Untitled.xml", setup.FullPathFileName);
 			setup.FullPathFileName = "plain.xml";
 			Assert.Equal(@"C:\plain.xml", setup.FullPathFileName);
+			setup.FullPathFileName = @"D:\b.xml";
+			Assert.Equal(@"D:\b.xml", setup.FullPathFileName);
+		}
+
+		// Runs act where the decimal separator is a comma.
+		private static void InCommaCulture(Action act)
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+			try { act(); }
+			finally { Thread.CurrentThread.CurrentCulture = culture; }
 		}
 
 		[Fact]
@@ -80,6 +93,9 @@ namespace SignalStudio.Tests
 			Assert.Equal(0M, value.Value);
 			value.SCPI = "not a number";
 			Assert.Equal(0M, value.Value);
+			value.Value = 0.22M;
+			InCommaCulture(() => value.SCPI = value.SCPI);
+			Assert.Equal(0.22M, value.Value);
 
 			NumValue free = new NumValue();
 			free.Value = 0.2237M;
@@ -190,7 +206,7 @@ namespace SignalStudio.Tests
 			Assert.Equal(1.5M, copy.IQDelay.Value);
 			Assert.Equal(arb.GetHeaderArgString(0, 0), copy.GetHeaderArgString(0, 0));
 			Assert.Equal("\"A comment that runs past thirty-\",1000000,85.00,M1M3,M2,UNSPecified,M3,10.00,40MHz,Auto", copy.GetHeaderArgString(0, 1));
-			Assert.EndsWith(",Auto,1,0.5", copy.GetHeaderArgString(1, 0.5));
+			InCommaCulture(() => Assert.EndsWith(",Auto,1,0.5", copy.GetHeaderArgString(1, 0.5)));
 		}
 
 		[Fact]

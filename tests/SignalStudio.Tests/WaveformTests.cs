@@ -182,6 +182,12 @@ namespace SignalStudio.Tests
 			Assert.Equal(new Complex(2, 0), rms.IQ[0]);
 			Assert.Equal(1, rms.WaveStatistics.RMS_Leveling);
 			Assert.Equal(2, rms.WaveStatistics.Peak);
+			// Without an ALC mask the whole waveform sets the level.
+			IQ_DATA noMask = Waveform(Samples(), null, null).waveformData;
+			noMask.ALCMask = null;
+			Assert.True(noMask.applyNormalizeRMS());
+			Assert.Equal(2 / Math.Sqrt(7.3125 / 4), noMask.IQ[0].Re, 12);
+			Assert.Equal(1, noMask.WaveStatistics.RMS_Leveling);
 
 			IQ_DATA silent = Waveform(new Complex[4], null, null).waveformData;
 			Assert.True(silent.applyNormalizePeak());

@@ -149,8 +149,8 @@ namespace SignalStudio.Component.Engine
             }
             else
             {
-                // If no ALC mask matches the waveform length, RMS_Leveling stays -1 after this
-                // call, and the else branch then zeroes the other statistics.
+                // If no ALC mask matches the waveform length, the whole waveform is the leveling
+                // RMS; a mask with no sample set leaves it -1 and the else branch zeroes the rest.
                 if (m_waveformStatistics.RMS_Leveling < 0) this.calculateWaveformStatistics();
                 if (m_waveformStatistics.RMS_Leveling > 0)
                 {
@@ -207,9 +207,11 @@ namespace SignalStudio.Component.Engine
             m_waveformStatistics.Peak = System.Math.Sqrt(peakPowerSquared);
             // An empty sample array gives 0/0 here, so RMS_Overall becomes NaN.
             m_waveformStatistics.RMS_Overall = System.Math.Sqrt(sumOfPower / m_iq_waveform.Length);
-            // With no masked samples, RMS_Burst and RMS_Leveling keep their previous values.
+            // With no masked samples, RMS_Burst and RMS_Leveling keep their previous values;
+            // without a matching ALC mask, the leveling RMS is the overall one.
             if (countBurst > 0) m_waveformStatistics.RMS_Burst = System.Math.Sqrt(burstPower / countBurst);
             if (countLeveling > 0) m_waveformStatistics.RMS_Leveling = System.Math.Sqrt(levelingPower / countLeveling);
+            else if (!calcLevelingPower) m_waveformStatistics.RMS_Leveling = m_waveformStatistics.RMS_Overall;
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using SignalStudio.Component;
 using SignalStudio.UI;
 
@@ -530,10 +531,11 @@ namespace SignalStudio.ESG_C.Component
                     + m_IqOutFilter.ToString();   // IQ Output FILTER
 
             // The peak and rms are added only when both are positive. A zero or negative value
-            // leaves both out, which prevents a header with only one of them.
+            // leaves both out, which prevents a header with only one of them. They are written
+            // with a "." decimal point, so no culture adds a field.
             if ((peak > 0) && (rms > 0))
             {
-                args += "," + peak + "," + rms;
+                args += "," + peak.ToString(CultureInfo.InvariantCulture) + "," + rms.ToString(CultureInfo.InvariantCulture);
 
             }
             return args;
