@@ -16,18 +16,18 @@ namespace SignalStudio.Component
 
 		public override UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
 		{
-			return UITypeEditorEditStyle.DropDown;
+			return UITypeEditorEditStyle.Modal;
 		}
 
 
 		/// <summary>
-		/// Shows the selector as a drop-down and returns a new DataSource built from the edited
+		/// Shows the selector as a modal dialog and returns a new DataSource built from the edited
 		/// value, so the property grid sees a different object and commits it.
 		/// </summary>
 		public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			// Any value other than exactly a DataSource is returned unchanged.
-			if (value.GetType() != typeof(DataSource))
+			// Any value other than exactly a DataSource, null included, is returned unchanged.
+			if (value == null || value.GetType() != typeof(DataSource))
 				return value;
 
 			IWindowsFormsEditorService wfes =

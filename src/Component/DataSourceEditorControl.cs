@@ -895,7 +895,11 @@ namespace	SignalStudio.Component
 						    Cursor.Current = Cursors.Default;
 					    }
                     }
-			catch { }
+			catch( Exception ex )
+			{
+				Cursor.Current = Cursors.Default;
+				System.Windows.Forms.MessageBox.Show( ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+			}
 		}
 
 		private void m_ExportButton_Click(object sender, System.EventArgs e)
@@ -933,7 +937,11 @@ namespace	SignalStudio.Component
 				Cursor.Current = Cursors.Default;
 			}
 			}
-			catch{}
+			catch( Exception ex )
+			{
+				Cursor.Current = Cursors.Default;
+				System.Windows.Forms.MessageBox.Show( ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error );
+			}
 		}
 
 		private void	m_exportHexText( string filename )
@@ -997,6 +1005,7 @@ namespace	SignalStudio.Component
 			catch
 			{
 				if( sw != null )		sw.Close( );
+				throw;
 			}
 		}
 

@@ -292,7 +292,7 @@ namespace SignalStudio.Forms {
 			// inside one cell don't keep resetting it.
 			if(lastlvi!=lvi || lastIndex!=index) {
 				if( m_toolTip.Active) m_toolTip.Active = false; 
-				if(lvi!=null) {
+				if(lvi!=null && index<lvi.SubItems.Count) {
 					m_toolTip.SetToolTip(lv, lvi.SubItems[index].Text);
 					m_toolTip.Active=true;
 				}

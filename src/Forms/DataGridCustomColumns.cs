@@ -126,7 +126,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string emphasizedCellCtrlMappingName = m_emphasizedCellCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[emphasizedCellCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);
@@ -149,7 +149,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string selectiveReadOnlyCtrlMappingName = m_SelectiveReadOnlyCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[selectiveReadOnlyCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);
@@ -218,13 +218,15 @@ namespace SignalStudio.Forms
 				return;
 			}
 			m_iRowNum = rowNum;
-			m_currencyManager = source;
+			// No row is written while the cell's own value is shown; the manager is set after.
+			m_currencyManager = null;
 			m_combo.Font = TextBox.Font;
 			object colValue = GetColumnValueAtRow(source, rowNum);
 			m_combo.Bounds = bounds;
 			m_combo.BeginUpdate();
 			m_combo.Visible = true;
-			// An empty (DBNull) cell shows the first item instead of no selection.
+			// An empty (DBNull) cell shows the first item instead of no selection, and stays
+			// empty until the user chooses.
 			if(colValue.GetType() != typeof(System.DBNull))
 			{
 				m_combo.SelectedValue = colValue;
@@ -235,6 +237,7 @@ namespace SignalStudio.Forms
 			}
 
 			m_combo.EndUpdate();
+			m_currencyManager = source;
 			m_combo.Focus();
 		}
 	
@@ -530,7 +533,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string emphasizedCellCtrlMappingName = m_emphasizedCellCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[emphasizedCellCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);
@@ -566,7 +569,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string tableMappingName = TableMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return null;
 				PropertyDescriptor pd = cm.GetItemProperties()[tableMappingName];
 				string str = (string)pd.GetValue(cm.List[rowNum]);
@@ -594,7 +597,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string selectiveReadOnlyCtrlMappingName = m_SelectiveReadOnlyCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[selectiveReadOnlyCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);
@@ -631,6 +634,9 @@ namespace SignalStudio.Forms
 			{
 				m_IsComboBoxMapped = true;
 				this.DataGridTableStyle.DataGrid.Controls.Add(m_combo); //	just b/c is the 1st time, needs to add it.
+				// As in the single-table column: under Mono the hidden combo needs the grid's
+				// binding context to list its data source.
+				m_combo.BindingContext = this.DataGridTableStyle.DataGrid.BindingContext;
 			}
 			if(IsEmphasizedCell(rowNum))
 			{
@@ -849,7 +855,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string emphasizedCellCtrlMappingName = m_emphasizedCellCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[emphasizedCellCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);
@@ -872,7 +878,7 @@ namespace SignalStudio.Forms
 				CurrencyManager cm = null;
 				string selectiveReadOnlyCtrlMappingName = m_SelectiveReadOnlyCtrlMappingName;
 				DataGrid dg = DataGridTableStyle.DataGrid;
-				cm = dg.BindingContext[dg.DataSource] as CurrencyManager;
+				cm = dg.BindingContext[dg.DataSource, dg.DataMember] as CurrencyManager;
 				if(cm == null)	return false;
 				PropertyDescriptor pd = cm.GetItemProperties()[selectiveReadOnlyCtrlMappingName];
 				bool b = (bool)pd.GetValue(cm.List[rowNum]);

@@ -222,7 +222,9 @@ namespace SignalStudio.Forms
 				return null;
 
             StreamReader sr = new StreamReader (s);
-			return new Icon(sr.BaseStream);
+			Icon icon = new Icon(sr.BaseStream);
+			sr.Close();
+			return icon;
 		}
 		
 		

@@ -93,7 +93,7 @@ namespace SignalStudio.Forms {
       // 
       this.AcceptButton = this.m_Cancel_Button;
       this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
-      this.CancelButton = this.m_OK_Button;
+      this.CancelButton = this.button1;
       this.ClientSize = new System.Drawing.Size(370, 166);
       this.Controls.Add(this.button1);
       this.Controls.Add(this.m_CommnetLabel);

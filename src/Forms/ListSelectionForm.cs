@@ -27,8 +27,8 @@ namespace SignalStudio.Forms
 			// Starting as Cancel means closing the dialog by any route other than OK reports
 			// Cancel to the caller.
 			this.DialogResult = DialogResult.Cancel;
-			// Cancel stays hidden, so Escape via CancelButton is the usual way to dismiss without
-			// choosing.
+			// Cancel stays hidden, so Escape is the usual way to dismiss without choosing; a hidden
+			// button can't be clicked, so ProcessDialogKey closes on Escape.
 			m_Cancel_Button.Visible = false;
 		}
 
@@ -160,6 +160,12 @@ namespace SignalStudio.Forms
 		private void m_Cancel_Button_Click(object sender, System.EventArgs e)
 		{
 			Close();
+		}
+
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if (keyData == Keys.Escape) { Close(); return true; }
+			return base.ProcessDialogKey(keyData);
 		}
 		public string Comments
 		{

@@ -38,11 +38,11 @@ namespace SignalStudio.Forms
 						if (!columnstyle.ReadOnly)
 						{
 							int col = cells.ColumnNumber - 1;
-							// Column zero has no left neighbour, so the move then targets the same
-							// cell.
+							// Column zero has no left neighbour, so the move then targets its right
+							// neighbour.
 							if (col < 0)
 							{
-							    col = 0;
+							    col = 1;
 							}
 							// Stepping away and back makes the grid leave the edited cell while
 							// the selection stays on it.

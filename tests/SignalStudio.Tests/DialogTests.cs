@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
@@ -35,6 +38,21 @@ namespace SignalStudio.Tests
 		internal static T Find<T>(Control root, string name) where T : Control
 		{
 			return (T)root.Controls.Find(name, true).Single();
+		}
+
+		/// <summary>
+		/// Once started, closes the next "Error" box over owner, then stops.
+		/// </summary>
+		private static Timer ErrorBoxCloser(Form owner)
+		{
+			Timer dismiss = new Timer();
+			dismiss.Interval = 200;
+			dismiss.Tick += (s, e) =>
+			{
+				Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != owner && f.Text == "Error");
+				if (box != null) { dismiss.Stop(); box.Close(); }
+			};
+			return dismiss;
 		}
 
 		[Fact]
@@ -76,6 +94,12 @@ namespace SignalStudio.Tests
 			{
 				Assert.Equal(DialogResult.Yes, Run(form, () => Find<Button>(form, "m_OK_Button").PerformClick()));
 			}
+			// Escape cancels rather than recalculates.
+			MethodInfo dialogKey = typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.NonPublic | BindingFlags.Instance);
+			using (GenrationConfirmForm form = new GenrationConfirmForm())
+			{
+				Assert.Equal(DialogResult.Cancel, Run(form, () => dialogKey.Invoke(form, new object[] { Keys.Escape })));
+			}
 		}
 
 		private static void Choose(DataSourceEditorControl editor, string type)
@@ -110,13 +134,7 @@ namespace SignalStudio.Tests
 			DataSource empty = new DataSource(DataSource.Type.F1010);
 			using (DataSourceEditorControl editor = new DataSourceEditorControl(empty))
 			{
-				Timer dismiss = new Timer();
-				dismiss.Interval = 200;
-				dismiss.Tick += (s, e) =>
-				{
-					Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != editor && f.Text == "Error");
-					if (box != null) { dismiss.Stop(); box.Close(); }
-				};
+				Timer dismiss = ErrorBoxCloser(editor);
 				Assert.Equal(DialogResult.Cancel, Run(editor, () =>
 				{
 					Choose(editor, "USER");
@@ -185,6 +203,11 @@ namespace SignalStudio.Tests
 					file("m_Export_Button", "bits.txt", 1, "Save");
 					file("m_Export_Button", "bits.hex.txt", 2, "Save");
 					file("m_Export_Button", "bits.bin", 4, "Save");
+					// A file can't be written under a file: the failure is shown.
+					Timer failure = ErrorBoxCloser(editor);
+					failure.Start();
+					file("m_Export_Button", Path.Combine("bits.bin", "bits.txt"), 1, "Save");
+					Assert.False(failure.Enabled);
 					Find<Button>(editor, "m_Clear_Button").PerformClick();
 					Assert.Equal("", bits.Text);
 					file("m_Import_Button", "bits.txt", 1, "Open");
@@ -224,6 +247,7 @@ namespace SignalStudio.Tests
 			Assert.NotSame(old, edited);
 			Assert.Equal(DataSource.Type.PN9, edited.Value);
 			Assert.Equal("PN9", edited.SCPI);
+			Assert.Equal(UITypeEditorEditStyle.Modal, new DataSourceEditor().GetEditStyle(null));
 		}
 
 		[Fact]
@@ -237,7 +261,13 @@ namespace SignalStudio.Tests
 			choices.Rows.Add(2, "Marker 2");
 			DataTable table = new DataTable("Markers");
 			table.Columns.Add("Source", typeof(int));
-			table.Rows.Add(0);
+			table.Columns.Add("Alert", typeof(bool));
+			table.Columns.Add("Kind", typeof(string));
+			table.Columns.Add("Mode", typeof(string));
+			table.Rows.Add(0, true, "Modes", "Off");
+			table.Rows.Add(DBNull.Value, false, "Modes", "Off");
+			DataSet set = new DataSet();
+			set.Tables.Add(table);
 
 			using (Form form = new Form())
 			{
@@ -247,10 +277,15 @@ namespace SignalStudio.Tests
 				style.MappingName = "Markers";
 				DataGridComboBoxColumns column = new DataGridComboBoxColumns(choices, "Name", "Id");
 				column.MappingName = "Source";
+				column.EmphasizedCtrlMappingName = "Alert";
 				style.GridColumnStyles.Add(column);
+				DataGridMultiComboBoxColumns modes = new DataGridMultiComboBoxColumns(new[] { new EnumulateElements("Modes", new[] { "Off", "On" }) }, "name", "name");
+				modes.MappingName = "Mode";
+				modes.TableMappingName = "Kind";
+				style.GridColumnStyles.Add(modes);
 				grid.TableStyles.Add(style);
 				form.Controls.Add(grid);
-				grid.DataSource = table;
+				grid.SetDataBinding(set, "Markers");
 				form.Show();
 				Application.DoEvents();
 
@@ -258,8 +293,21 @@ namespace SignalStudio.Tests
 				Application.DoEvents();
 				ComboBox combo = grid.Controls.OfType<ComboBox>().Single();
 				Assert.True(combo.Visible);
+				Assert.Equal(Color.Red, combo.BackColor);
 				combo.SelectedIndex = 2;
 				Assert.Equal(2, table.Rows[0]["Source"]);
+				// Entering an empty cell writes nothing into it.
+				grid.CurrentCell = new DataGridCell(1, 0);
+				Application.DoEvents();
+				Assert.Equal(DBNull.Value, table.Rows[1]["Source"]);
+
+				// The row's Kind names the list that its Mode cell offers.
+				grid.CurrentCell = new DataGridCell(0, 1);
+				Application.DoEvents();
+				ComboBox mode = grid.Controls.OfType<ComboBox>().Single(c => c != combo);
+				Assert.True(mode.Visible);
+				mode.SelectedIndex = 1;
+				Assert.Equal("On", table.Rows[0]["Mode"]);
 				form.Close();
 			}
 		}
