@@ -12,7 +12,6 @@ namespace Stubs.Gpib
 	{
 		public const string ADDRESS_VARIABLE = "GPIB_STANDIN_ADDRESS";
 
-		private readonly string m_address;
 		private TcpClient m_client;
 		private NetworkStream m_stream;
 
@@ -22,7 +21,6 @@ namespace Stubs.Gpib
 		/// </summary>
 		public GpibDevice(string address, int timeoutMs)
 		{
-			m_address = address;
 			string target = Environment.GetEnvironmentVariable(ADDRESS_VARIABLE);
 			if (string.IsNullOrEmpty(target)) target = "localhost:5025";
 			int colon = target.LastIndexOf(':');
@@ -38,8 +36,6 @@ namespace Stubs.Gpib
 			m_client.SendTimeout = timeoutMs;
 			m_stream = m_client.GetStream();
 		}
-
-		public string Address { get { return m_address; } }
 
 		public void Write(byte[] data)
 		{

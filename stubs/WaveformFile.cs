@@ -23,10 +23,8 @@ namespace Agilent.SignalStudio.Data
 
 		public IList<KeyValuePair<string, string>> Fields { get { return m_fields; } }
 
-		public int GetTextSize() { return TEXT_SIZE; }
-
 		/// <summary>
-		/// The comment, cut to GetTextSize() characters.
+		/// The comment, cut to TEXT_SIZE characters.
 		/// </summary>
 		public void SetText(string text)
 		{

@@ -108,13 +108,13 @@ namespace SignalStudio.ESG_C.Component
         {
             m_type = Type.AUTO;
 			// Starts in AUTO with 6.0 held as the manual value, used once manual mode is chosen.
-			m_value = new NumValue( (decimal)6.0, (decimal)40, (decimal)0, (decimal).01, 2, true, true);
+			m_value = new NumValue( 6M, 40, 0, .01M, 2, true, true);
 		}
 
         public ArbIqModAtten(Type type, decimal attenValue)
         {
             m_type = type;
-			m_value = new NumValue( attenValue, (decimal)40, (decimal)0, (decimal).01, 2, true, true);
+			m_value = new NumValue( attenValue, 40, 0, .01M, 2, true, true);
 		}
        
     }

@@ -104,7 +104,7 @@ namespace SignalStudio.ESG_C.Component
 		private ContinuousMode.Type fromStringToType(string val)
 		{
 			ContinuousMode component = new ContinuousMode();
-			component.name = (string) val;
+			component.name = val;
 			return component.Value;
 		}
 

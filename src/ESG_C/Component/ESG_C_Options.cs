@@ -278,14 +278,14 @@ namespace SignalStudio.ESG_C.Component
 			{ 
 				// The checks run in order, so with several memory options installed the first
 				// listed wins, not the largest.
-				if (m_unknown) return Decimal.Multiply(1,8); 
-				if (IsOptionInstalled( "001" ))return Decimal.Multiply(1,8); 
-				if (IsOptionInstalled( "002" ))return Decimal.Multiply(1,32);
-				if (IsOptionInstalled( "601" ))return Decimal.Multiply(1,8);
-				if (IsOptionInstalled( "602" ))return Decimal.Multiply(1,64);
-				if (IsOptionInstalled( "603" ))return Decimal.Multiply(1,8);
-				if (IsOptionInstalled( "604" ))return Decimal.Multiply(1,32);
-				return Decimal.Multiply(1,8);
+				if (m_unknown) return 8m; 
+				if (IsOptionInstalled( "001" ))return 8m; 
+				if (IsOptionInstalled( "002" ))return 32m;
+				if (IsOptionInstalled( "601" ))return 8m;
+				if (IsOptionInstalled( "602" ))return 64m;
+				if (IsOptionInstalled( "603" ))return 8m;
+				if (IsOptionInstalled( "604" ))return 32m;
+				return 8m;
 			} 
 		}
 

@@ -298,8 +298,6 @@ namespace SignalStudio.ESG_C.Component
         {
             // ExportWaveformData 引数によって装置DLもできるようにArbPropertyを更新する
             m_arbProperty = esg.ArbSetting;
-            // Export size
-            string fname = filename;
 
             CallServiceRequest("STATUSBAR_UPDATE_MESSAGE", "Writing Export file...", 0);
             /*****************************************
@@ -315,7 +313,6 @@ namespace SignalStudio.ESG_C.Component
             headerInfo.SetRes48(); // Export file should set include Runtime-Scaling 0.8
             // The file format tag is "WT" followed by the number, e.g. 12 gives "WT12".
             string waveType = "WT" + waveformType;
-            int textsize = headerInfo.GetTextSize();
             headerInfo.SetText(esg.ArbSetting.Comment);   //Get from SGSettings.ARB
             headerInfo.SetFreq(esg.EsgFrequency.doubleValue);
             headerInfo.SetRate(esg.ArbSetting.SamplingClock.doubleValue); // from ArbProperty.SampleRate
@@ -475,7 +472,7 @@ namespace SignalStudio.ESG_C.Component
             Complex[] iq = iq_wave.waveformData.IQ;
             int blocks = (iq.Length + EXPORT_WAVEFORM_BLOCK_SIZE - 1) / EXPORT_WAVEFORM_BLOCK_SIZE;
             CallServiceRequest("PROGRESS_BAR", "INIT", blocks);
-            WPLStreamingExporter sfile = new WPLStreamingExporter(fname, waveType, headerInfo);
+            WPLStreamingExporter sfile = new WPLStreamingExporter(filename, waveType, headerInfo);
             
             // marker
             int markerNumber = 0;

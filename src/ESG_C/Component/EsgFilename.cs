@@ -71,16 +71,16 @@ namespace SignalStudio.ESG_C.Component
         /// <summary>
         /// Get SCPI filename
         /// </summary>
-        /// <param name="strage"></param>
+        /// <param name="storage"></param>
         /// <param name="content"></param>
         /// <returns></returns>
-        public string GetScpiFilename(StorageType strage, ContentsType content)
+        public string GetScpiFilename(StorageType storage, ContentsType content)
         {
             string temp = "";
 						
 			// Only BBG1 selects volatile prefixes; every other storage type, including BBG2, falls
 			// through to the NV prefixes. Sequences use SEQ: in both cases.
-			if (strage == StorageType.BBG1)
+			if (storage == StorageType.BBG1)
 			{
 				if (content == ContentsType.Waveform)
 					temp += "WFM1:";
