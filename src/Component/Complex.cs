@@ -304,10 +304,10 @@ namespace SignalStudio.Component
 		public Complex Pow(double exponent)
 		{
 			Complex c;
-			double mag = (double)System.Math.Pow(Re * Re + Im * Im, exponent * 0.5f);
-			double phase = (double)System.Math.Atan2(Im, Re) * exponent;
-			c.Re = mag * (double)System.Math.Cos(phase);
-			c.Im = mag * (double)System.Math.Sin(phase);
+			double mag = System.Math.Pow(Re * Re + Im * Im, exponent * 0.5f);
+			double phase = System.Math.Atan2(Im, Re) * exponent;
+			c.Re = mag * System.Math.Cos(phase);
+			c.Im = mag * System.Math.Sin(phase);
 			return c;
 		}
 
@@ -319,12 +319,12 @@ namespace SignalStudio.Component
 		///</param>
 		public Complex Pow(Complex exponent)
 		{
-			double phase0 = (double)System.Math.Atan2(Im, Re);
+			double phase0 = System.Math.Atan2(Im, Re);
 			// For z^(a+bi) = e^((a+bi) ln z), the magnitude is |z|^a * e^(-b*arg z) and the phase
 			// is a*arg z + b*ln|z|.
-			double mag0 = (double)System.Math.Pow(Re*Re+Im*Im, 0.5*exponent.Re) * (double)System.Math.Exp(-exponent.Im*phase0);
+			double mag0 = System.Math.Pow(Re*Re+Im*Im, 0.5*exponent.Re) * System.Math.Exp(-exponent.Im*phase0);
 			double phase = exponent.Re * phase0 + exponent.Im * 0.5 * System.Math.Log(Re*Re+Im*Im);
-			return new Complex(mag0 * (double)System.Math.Cos(phase), mag0 * (double)System.Math.Sin(phase));
+			return new Complex(mag0 * System.Math.Cos(phase), mag0 * System.Math.Sin(phase));
 		}
 
 		/// <summary>Gets the textual description of this Complex number.</summary>

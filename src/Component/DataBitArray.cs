@@ -115,7 +115,7 @@ namespace SignalStudio.Component
 		/// </summary>
 		public int sequenceRead()
 		{
-			int ret = m_sequenceIndex++; ;
+			int ret = m_sequenceIndex++;
             if (m_sequenceIndex >= m_length)
 			{
 			  m_sequenceIndex = 0;

@@ -491,17 +491,17 @@ namespace SignalStudio.Component
 		private void makePN9()
 		{
 			int i, index;
-			int[] array = new int[9];
+			int[] register = new int[9];
 			for (i = 0; i < 9; i++)
 			{
-				array[i] = 1;
+				register[i] = 1;
 			}
 
 			i = 0;
 			for (index = 0; index < 511; index++)
 			{
-				m_PN9[index] = array[i]==0 ? 0 : 1;
-				array[i] = array[i] ^ array[(i+5)%9];
+				m_PN9[index] = register[i]==0 ? 0 : 1;
+				register[i] = register[i] ^ register[(i+5)%9];
 				// Adding 9 - 1 moves the index back one stage while staying non-negative, e.g. 0
 				// becomes 8.
 				i = (i + 9 - 1)%9;
@@ -510,23 +510,23 @@ namespace SignalStudio.Component
 
 		/// <summary>
 		/// Fifteen-stage register seeded with all ones producing 32767 = 2^15 - 1 bits; only the
-		/// first 15 array slots are used.
+		/// first 15 register slots are used.
 		/// </summary>
 		private void makePN15()
 		{
 			int i, index;
-			int[] array = new int[31]; 
+			int[] register = new int[31]; 
 			for (i = 0; i < 15; i++)
 			{
-				array[i] = 1;
+				register[i] = 1;
 			}
 
 			i = 0;
 			for (index = 0; index < 32767; index++)
 			{
 				// The output bit is inverted here, unlike PN9.
-				m_PN15[index] = array[i]==0? 1:0;
-				array[i] = array[i] ^ array[(i+15- 1)%15];
+				m_PN15[index] = register[i]==0? 1:0;
+				register[i] = register[i] ^ register[(i+15- 1)%15];
 				i = (i + 15 - 1)%15;
 			}
 		}

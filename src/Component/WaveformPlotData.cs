@@ -20,15 +20,15 @@ namespace SignalStudio.Component
             m_results[1] = new double[6]; // NULL initialize.
         }
 
-        public WaveformPlotData( Engine.IQ_DATA m_b, Decimal span ) : this()
+        public WaveformPlotData( Engine.IQ_DATA m_source, Decimal span ) : this()
         {
             // With no data every plot array stays null and the span text stays "- Hz".
-            if (m_b == null)
+            if (m_source == null)
             {
                 return;
             }
 
-            Calculate(m_b);
+            Calculate(m_source);
             // The span goes through the MHz numeric control only to reuse its text formatting for
             // FD_Span.
             Forms.FrequencyMHzNumericControl spanControl = new Forms.FrequencyMHzNumericControl();

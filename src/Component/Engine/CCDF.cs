@@ -46,7 +46,6 @@ namespace SignalStudio.Component.Engine
 		{
 			if(input == null) return;
 			if(input.IQ == null) return;
-			int mLength = input.IQ.Length;
 		
 			int div = 1;
 			if(input.WaveStatistics != null)

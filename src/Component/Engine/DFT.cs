@@ -327,7 +327,6 @@ namespace SignalStudio.Component.Engine
 				L = m_numFactors;
 				Factors = m_factors;
 			} else {
-				Factors = new int[31];
 				Factorize(Count, out L, out Factors);
 				m_currSize = Count;
 				m_numFactors = L;
@@ -354,7 +353,7 @@ namespace SignalStudio.Component.Engine
 			Complex[] result = new Complex[Length]; 
 			// Rotates by half the length, rounded up, so X[0] lands in the middle as FFT centres
 			// it, e.g. length 8 means result[0] is X[4] and length 7 means result[0] is X[4].
-			int n = (int)((Length+1)/2);
+			int n = (Length+1)/2;
 			for (int i=0; i<Length; i++)
 			{
 				result[i] = X[(i + n) % Length];

@@ -16,16 +16,14 @@ namespace SignalStudio.Component.Engine
 		{
 			// Length is rounded up to a power of two, e.g. 1000 samples give 1024, then limited to
 			// the minimum and to 65536.
-			int test = (int)System.Convert.ToInt32(System.Math.Ceiling(System.Math.Log((double)src.Length, 2)));
-			m_fftLength = 1<<test;
+			int exponent = System.Convert.ToInt32(System.Math.Ceiling(System.Math.Log(src.Length, 2)));
+			m_fftLength = 1<<exponent;
 
 			if(m_fftLength < min_size_of_fft) m_fftLength = min_size_of_fft;
 			else if(m_fftLength > MAX_SIZE_OF_FFT) m_fftLength = MAX_SIZE_OF_FFT;
 		
 			m_buf = new Complex[m_fftLength];
 			m_FillInputArrays(src);
-
-			int m = (int)System.Convert.ToInt32(System.Math.Ceiling(System.Math.Log((double)m_fftLength, 2)));;
 
 			//1. BSA - radix 2 FFT
 			this.m_Radix2FFT();
@@ -84,7 +82,7 @@ namespace SignalStudio.Component.Engine
 
 		private void m_Radix2FFT()
 		{
-			int m = (int)System.Convert.ToInt32(System.Math.Ceiling(System.Math.Log((double)m_fftLength, 2)));;
+			int m = System.Convert.ToInt32(System.Math.Ceiling(System.Math.Log(m_fftLength, 2)));
 			int distance = m_fftLength;
 
 			for(int stage = 1; stage <= m; stage++)

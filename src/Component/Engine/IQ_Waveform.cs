@@ -296,7 +296,7 @@ namespace SignalStudio.Component.Engine
 			// Rounding the offset to a whole number of cycles across the buffer makes the rotation
 			// line up at the buffer end when the ratios match. A zero oversampleRatio, the
 			// constructor's default, divides by zero and gives infinity or NaN.
-			deltaPhaseInRadian = (double)OffsetInHz * 2*Math.PI / (double)m_oversampleRatio / (double)m_wfmData.IQ.LongLength;
+			deltaPhaseInRadian = (double)OffsetInHz * 2*Math.PI / (double)m_oversampleRatio / m_wfmData.IQ.LongLength;
 			m_wfmData.IQ = ComplexUtility.RotateIQ (m_wfmData.IQ, initialPhaseInDegree, deltaPhaseInRadian);
             return true;
         }
@@ -308,12 +308,12 @@ namespace SignalStudio.Component.Engine
     /// </summary>
     public class WaveStatistics
     {
-        private double m_RMS_Leveling = (double)-1;
-        private double m_RMS_Burst = (double)-1;
-        private double m_RMS_Overall = (double)-1;
-        private double m_Peak = (double)-1;
-        private double m_PeakI = (double)-1;
-        private double m_PeakQ = (double)-1;
+        private double m_RMS_Leveling = -1;
+        private double m_RMS_Burst = -1;
+        private double m_RMS_Overall = -1;
+        private double m_Peak = -1;
+        private double m_PeakI = -1;
+        private double m_PeakQ = -1;
 
         public WaveStatistics()
         {
