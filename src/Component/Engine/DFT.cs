@@ -7,7 +7,7 @@ namespace SignalStudio.Component.Engine
 		private const int cMaxFactorCount = 30;
 		private int m_currSize = 0;
 		private int m_numFactors = 0;
-		private int[] m_factors = new int[31];
+		private int[] m_factors = new int[cMaxFactorCount+1];
 
 		private static double c31 = 0;
 		private static double c32;
@@ -131,7 +131,7 @@ namespace SignalStudio.Component.Engine
 					Factor[FactorCount] = Count;
 				}
 			}
-			Fact = new int[31];
+			Fact = new int[cMaxFactorCount+1];
 			for(K=1; K<=FactorCount; K++){
 				// Factors are stored in reverse order of discovery, starting at index 1; index 0
 				// is not used.
@@ -318,8 +318,8 @@ namespace SignalStudio.Component.Engine
 		{
 			int K, L;
 			int[] Factors;
-			int[] N1 = new int[31];
-			int[] N2 = new int[31];
+			int[] N1 = new int[cMaxFactorCount+1];
+			int[] N2 = new int[cMaxFactorCount+1];
 
 			if(Count==0) return;
 			// The factorization is cached and reused while the length stays the same.
