@@ -273,7 +273,6 @@ namespace SignalStudio.Forms
 
 		public void cboColumn_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			char ch = e.KeyChar;
 			e.Handled = false;
 		}
 
@@ -422,7 +421,7 @@ namespace SignalStudio.Forms
 	public class DataGridMultiComboBoxColumns : DataGridTextBoxColumn
 	{
 		
-		private myComboBox2 m_combo;
+		private myComboBox m_combo;
 		private EnumulateElements[] m_dataSource;
 		private string m_displayMember;
 		private string m_valueMember;
@@ -448,7 +447,7 @@ namespace SignalStudio.Forms
 
 		public DataGridMultiComboBoxColumns()
 		{
-			m_combo = new myComboBox2();
+			m_combo = new myComboBox();
 
 			this.DropDownStyle = ComboBoxStyle.DropDownList;
 
@@ -720,7 +719,6 @@ namespace SignalStudio.Forms
 
 		public void cboColumn_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
 		{
-			char ch = e.KeyChar;
 			e.Handled = false;
 		}
 
@@ -772,54 +770,6 @@ namespace SignalStudio.Forms
 					m_foreBrush = null;
 				else
 					m_foreBrush	= new SolidBrush(value);
-			}
-		}
-	}
-
-	internal class myComboBox2 : System.Windows.Forms.ComboBox
-	{
-		private bool m_ignoreKeyInput;
-
-		internal myComboBox2()
-		{
-			m_ignoreKeyInput = false;
-		}
-
-		internal bool IgnoreKeyEditing
-		{
-			get	{return m_ignoreKeyInput;}
-			set	{m_ignoreKeyInput = value;}
-		}
-
-		internal void SelectNextIndex()
-		{
-			SelectedIndex = (SelectedIndex + 1) % Items.Count;
-		}
-
-		internal void SelectPrevIndex()
-		{
-			SelectedIndex = (SelectedIndex - 1 + Items.Count) % Items.Count;
-		}
-
-		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-		{
-			bool tr = true;
-			switch(keyData)
-			{
-				case Keys.Up:				if (DroppedDown) {SelectPrevIndex();  return tr;} else return base.ProcessCmdKey(ref msg, keyData);
-				case Keys.Down:				if (DroppedDown) {SelectNextIndex();  return tr;} else return base.ProcessCmdKey(ref msg, keyData);
-				case Keys.Right:			
-				case Keys.Left:				return base.ProcessKeyMessage(ref msg);
-				case Keys.Tab: 				
-				case Keys.PageDown: 		
-				case Keys.PageUp: 			
-				case Keys.Home: 			
-				case Keys.End:				
-				case Keys.Shift|Keys.Tab:	if (DroppedDown) return base.ProcessCmdKey(ref msg, keyData); else return base.ProcessKeyMessage(ref msg);
-				case Keys.Enter: 			if (DroppedDown) {DroppedDown ^= tr; return tr;} else {keyData = Keys.Tab; return ProcessDialogKey(keyData);}
-				case Keys.Space: 			DroppedDown ^= tr; return tr;
-				case Keys.Alt|Keys.Down : 	DroppedDown ^= tr; return tr;
-				default :					if (m_ignoreKeyInput) return tr; else return base.ProcessCmdKey(ref msg, keyData);
 			}
 		}
 	}
