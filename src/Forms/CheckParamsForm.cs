@@ -301,9 +301,9 @@ namespace SignalStudio.Forms {
 			}
 		}
 
-		private EventHandler s = null;
+		private EventHandler m_selectedStatusLineClicked = null;
 		public event EventHandler SelectedStatusLineClicked {
-			add { s += value; } remove { s-= value; }
+			add { m_selectedStatusLineClicked += value; } remove { m_selectedStatusLineClicked-= value; }
 		}
 		/// <summary>
 		/// The first column's text is sent as the tree-view label to select; the "OK" placeholder
@@ -312,11 +312,11 @@ namespace SignalStudio.Forms {
 		private void m_Paramter_ListView_DoubleClick(object sender, System.EventArgs e) {
 			try {
 				string tv_label = m_Paramter_ListView.SelectedItems[0].SubItems[0].Text;
-				if( s != null && tv_label.ToUpper() != "OK") {
+				if( m_selectedStatusLineClicked != null && tv_label.ToUpper() != "OK") {
 					CmdEventArgs ce = new CmdEventArgs();
 					ce.CmdText = "SELECT_TREEVIEW";
 					ce.StrArg = tv_label;
-					s(this, ce);
+					m_selectedStatusLineClicked(this, ce);
 				}
 			} catch{}
 		}

@@ -10,19 +10,19 @@ namespace SignalStudio.Forms {
 		protected string received_str;
 		protected int received_int;
 
-		private System.EventHandler t = null;
+		private System.EventHandler m_serviceRequestHandler = null;
 		public event EventHandler ServiseRequest {
-			add { t += value; } remove { t-= value; }
+			add { m_serviceRequestHandler += value; } remove { m_serviceRequestHandler-= value; }
 		}
 		/// <summary>
 		/// Has no effect when nobody has subscribed to ServiseRequest.
 		/// </summary>
 		protected void m_ServiseRequest(string cmd,string strarg, int intarg) {
-			if( t != null) {
+			if( m_serviceRequestHandler != null) {
 				CmdEventArgs ce = new CmdEventArgs(cmd);
 				ce.StrArg = strarg;
 				ce.IntArg = intarg;
-				t(this, ce);
+				m_serviceRequestHandler(this, ce);
 			}
 		}
 

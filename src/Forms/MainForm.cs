@@ -168,7 +168,7 @@ namespace SignalStudio.Forms
 						// The side window is placed from this form's right edge, top and height so
 						// it sits beside the main window.
 						m_CheckParamsForm = new CheckParamsForm(Right,Top,Height);
-						m_CheckParamsForm.Closed += new System.EventHandler(m_CheckParamsForm_Closing);
+						m_CheckParamsForm.Closed += new System.EventHandler(m_CheckParamsForm_Closed);
 					}
 
 					m_CheckParamsForm.Show();
@@ -193,7 +193,7 @@ namespace SignalStudio.Forms
 					this.Focus();
 
 					// Set Maximum Bounds
-					MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatuFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
+					MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatusFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
 
 					if(this.WindowState == FormWindowState.Maximized)
 					{
@@ -217,7 +217,7 @@ namespace SignalStudio.Forms
 			} 
 		}
 		
-		private void m_CheckParamsForm_Closing(object sender, System.EventArgs e)
+		private void m_CheckParamsForm_Closed(object sender, System.EventArgs e)
 		{
 			// Saved so the next window created by CheckParamState opens with the same tracking
 			// setting.
@@ -235,7 +235,7 @@ namespace SignalStudio.Forms
 			}
 		}
 		
-		private int m_GetStatuFormWidth()
+		private int m_GetStatusFormWidth()
 		{
 			if(m_CheckParamsForm != null)
 				return m_CheckParamsForm.Width;
@@ -266,7 +266,7 @@ namespace SignalStudio.Forms
 			if(m_CheckParamsForm != null)
 			{
 				// Set Maximum Bounds
-				MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatuFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
+				MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatusFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
 
 				// Re-pins the side window to the new right edge whenever the main window moves.
 				m_TrackingParameterCheckWindow(Right,Top,Height, this.WindowState == FormWindowState.Maximized);
@@ -280,7 +280,7 @@ namespace SignalStudio.Forms
 			if(m_CheckParamsForm != null)
 			{
 				// Set Maximum Bounds
-				MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatuFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
+				MaximizedBounds = new Rectangle(0, 0, SystemInformation.WorkingArea.Width-m_GetStatusFormWidth(), SystemInformation.MaxWindowTrackSize.Height);
 
 				m_TrackingParameterCheckWindow(Right,Top,Height, this.WindowState == FormWindowState.Maximized);
 

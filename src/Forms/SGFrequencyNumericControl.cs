@@ -14,8 +14,7 @@ namespace SignalStudio.Forms
             if( val == 0 ) return;
 			int exp  = (int)Math.Log10((double)val);
 			// Precision steps by three per thousand: 2.5e6 gives exp 6, precision 9.
-			int prec = 3 + exp/3*3;
-			m_precision = prec;
+			m_precision = 3 + exp/3*3;
         }
 
 		protected override string FormatValue(decimal val, string format) {

@@ -639,8 +639,8 @@ namespace SignalStudio.Forms
 					return;
 				}
 			}catch{return;}
-			// The 0 and -60 passed here are the same ends as the 0 dB and -60 dB axis labels.
-			Point[] di = calculateXY(m_PLOT_DATA[currentWFM][0].TD_Power,i_x0,i_y1,xsize,ysize,0,m_MinValue);
+			// m_MaxValue and m_MinValue are the same ends as the 0 dB and -60 dB axis labels.
+			Point[] di = calculateXY(m_PLOT_DATA[currentWFM][0].TD_Power,i_x0,i_y1,xsize,ysize,m_MaxValue,m_MinValue);
 			if(di != null) g.DrawLines(Pens.Green,di);
 
 			return;
@@ -722,7 +722,7 @@ namespace SignalStudio.Forms
 					return;
 				}
 			}catch{return;}
-			Point[] di = calculateXY(m_spectrumPlot,i_x0,i_y1,xsize,ysize,0,m_SpectrumMinValue);
+			Point[] di = calculateXY(m_spectrumPlot,i_x0,i_y1,xsize,ysize,m_MaxValue,m_SpectrumMinValue);
 			if(di != null) g.DrawLines(Pens.Green,di);
 
 			return;
