@@ -52,7 +52,7 @@ namespace SignalStudio.Component
 		}
 
 
-		public DataSource(Type d)
+		public DataSource(Type type)
 		{
 			// The PN tables are static and built by the first instance, so later instances reuse
 			// the 511- and 32767-bit sequences.
@@ -70,7 +70,7 @@ namespace SignalStudio.Component
 			}
 			// Value's setter only rebuilds when the type differs from the field's default F0000,
 			// so makeValues is called here to cover that case too.
-			this.Value = d;
+			this.Value = type;
 			makeValues();
 		}
 
